@@ -1,0 +1,33 @@
+using Norvelix.Locale;
+using UnityEngine;
+using Norvelix.Core;
+using Norvelix.Serialization;
+using Norvelix.Pretend;
+using UnityEngine.SceneManagement;
+
+namespace Dravatia.Pretend {
+	/// <summary>
+	/// Localization manager whose view is a language picker object that is shown or hidden.
+	/// </summary>
+	public class NordetorPtdLocale : LocalizationManager {
+		/// <summary>
+		/// Choosing a language closes the picker straight away.
+		/// </summary>
+		public void SetLanguage(string id) {
+			Lang = id;
+			Show(false);
+		}
+
+		public override void Show(bool flag) {
+			gameObject.SetActive(flag);
+		}
+
+		/// <summary>
+		/// The picker starts hidden once base initialization is done.
+		/// </summary>
+		public override void InitSystem() {
+			base.InitSystem();
+			Show(false);
+		}
+	}
+}
