@@ -149,7 +149,7 @@ namespace CrossPromo
 
         public void SetAdsStatus(bool adStatus)
         {
-            m_isSystemAdsOn = false;
+            m_isSystemAdsOn = adStatus;
         }
         
         private IEnumerator GetJson()

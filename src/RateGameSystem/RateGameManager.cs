@@ -66,8 +66,19 @@ namespace RateGameSystem
             return m_persister.StopRateGame;
         }
 
+        /// <summary>
+        /// Never shows once the player answered "ok" or "no"; with checkCounter, only once the
+        /// counter is reached.
+        /// </summary>
         public void Show(bool checkCounter)
         {
+            if (IsStopShowRate() || (checkCounter && !IsExceedCounter()))
+            {
+                return;
+            }
+
+            m_viewObj.SetActive(true);
+            m_visibilityTweener.PlayExistingTween(new string[] {"tw_show"}, () => { });
         }
 
         public void Hide()

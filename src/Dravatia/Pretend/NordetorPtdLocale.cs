@@ -10,11 +10,14 @@ namespace Dravatia.Pretend {
 	/// Localization manager whose view is a language picker object that is shown or hidden.
 	/// </summary>
 	public class NordetorPtdLocale : LocalizationManager {
+		PtdPersister m_persister;
+
 		/// <summary>
 		/// Choosing a language closes the picker straight away.
 		/// </summary>
 		public void SetLanguage(string id) {
 			Lang = id;
+			m_persister.Language = id;
 			Show(false);
 		}
 
@@ -28,6 +31,11 @@ namespace Dravatia.Pretend {
 		public override void InitSystem() {
 			base.InitSystem();
 			Show(false);
+		}
+
+		public override void StartSystem(CavEngine engine) {
+			base.StartSystem(engine);
+			m_persister = engine.GetSystem<GamePersisters>().GetPersister<PtdPersister>();
 		}
 	}
 }

@@ -226,7 +226,7 @@ namespace Dravatia.Pretend {
 			// for it.
 			if (m_rateGameManager.m_checkCounterOnChangeScene)
 			{
-				if ( m_rateGameManager.IsExceedCounter() )
+				if ( m_rateGameManager.IsExceedCounter() && !m_rateGameManager.IsStopShowRate() )
 				{
 					m_rateGameManager.Show (false);
 					rate = true;
@@ -278,6 +278,7 @@ namespace Dravatia.Pretend {
 			}
 			set { 
 				m_sfxManager.Volume = value ? 1 : 0;
+				m_ptdPersister.SoundVolume = m_sfxManager.Volume;
 			}
 		}
 

@@ -1,0 +1,7 @@
+namespace Norvelix.Generic
+{
+    public interface IObserver<T>
+    {
+        void ReceiveMessage(T message);
+    }
+}

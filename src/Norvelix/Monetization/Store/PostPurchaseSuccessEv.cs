@@ -1,0 +1,7 @@
+namespace Norvelix.Monetization.Store
+{
+    public class PostPurchaseSuccessEv
+    {
+        public string PurchaseId;
+    }
+}

@@ -1,0 +1,7 @@
+namespace Norvelix.Monetization.Store
+{
+    public enum StoreType
+    {
+        Unity
+    }
+}
