@@ -29,7 +29,7 @@ namespace UnityEngine.SceneManagement
 
     /// <summary>
     /// There are no scene files: each scene in the build is a name and the code that builds its
-    /// objects. A load happens at the start of the next frame, after the last scene's objects go.
+    /// objects. A load happens at the end of the frame, after the last scene's objects go.
     /// </summary>
     public static class SceneManager
     {
