@@ -21,6 +21,7 @@ namespace Example
             Step("start: the engine and the menu");
             var game = Scenes.Build(listUrl);
             Run(3);
+            Console.WriteLine("language: " + game.m_locale.Lang + ", sound on: " + game.m_pretend.IsSoundOn);
             Console.WriteLine("banner shown: " + game.m_banner.IsVisible() + ", icons at " + game.m_banner.m_icons[0].GetX() + " and " + game.m_banner.m_icons[1].GetX());
 
             Step("tap the first banner");

@@ -9,8 +9,7 @@ namespace UnityEngine.Purchasing
     public enum ProductType
     {
         Consumable,
-        NonConsumable,
-        Subscription
+        NonConsumable
     }
 
     public enum InitializationFailureReason
@@ -84,7 +83,6 @@ namespace UnityEngine.Purchasing
     public class ProductMetadata
     {
         public string localizedPriceString { get; internal set; } = "";
-        public string localizedTitle { get; internal set; } = "";
         public string localizedDescription { get; internal set; } = "";
     }
 
@@ -127,9 +125,9 @@ namespace UnityEngine.Purchasing
         internal static readonly Dictionary<string, ProductMetadata> s_catalog = new Dictionary<string, ProductMetadata>();
         internal static readonly HashSet<string> s_paying = new HashSet<string>();
 
-        public static void SetProduct(string id, string price, string title, string description)
+        public static void SetProduct(string id, string price, string description)
         {
-            s_catalog[id] = new ProductMetadata { localizedPriceString = price, localizedTitle = title, localizedDescription = description };
+            s_catalog[id] = new ProductMetadata { localizedPriceString = price, localizedDescription = description };
         }
 
         /// <summary>

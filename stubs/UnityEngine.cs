@@ -61,11 +61,6 @@ namespace UnityEngine
             var go = target as GameObject ?? ((Component)target).gameObject;
             GameObject.s_kept.Add(go);
         }
-
-        public override string ToString()
-        {
-            return name;
-        }
     }
 
     public class GameObject : Object
@@ -180,12 +175,7 @@ namespace UnityEngine
         }
     }
 
-    public class Behaviour : Component
-    {
-        public bool enabled = true;
-    }
-
-    public class MonoBehaviour : Behaviour
+    public class MonoBehaviour : Component
     {
         internal bool m_started;
 
@@ -353,7 +343,7 @@ namespace UnityEngine
 
         private static List<MonoBehaviour> Behaviours()
         {
-            return GameObject.s_roots.ToList().SelectMany(go => go.GetComponentsInChildren<MonoBehaviour>()).Where(b => b.enabled).ToList();
+            return GameObject.s_roots.ToList().SelectMany(go => go.GetComponentsInChildren<MonoBehaviour>()).ToList();
         }
 
         private static void Call(MonoBehaviour behaviour, string method, params object[] args)
@@ -442,7 +432,7 @@ namespace UnityEngine
     /// <summary>
     /// There is no sound device: playing prints the clip, and only a looping clip stays playing.
     /// </summary>
-    public class AudioSource : Behaviour
+    public class AudioSource : Component
     {
         private bool m_playing;
 

@@ -1,7 +1,5 @@
 using System;
-using System.IO;
 using Norvelix.Serialization;
-using UnityEngine;
 
 namespace RateGameSystem
 {
@@ -9,11 +7,12 @@ namespace RateGameSystem
     /// How many scene changes were counted toward the prompt, and whether the player answered it,
     /// kept in rategame.txt.
     /// </summary>
-    public class RatePersister : MonoBehaviour, IPersister<RatePersisterData>
+    public class RatePersister : FilePersister<RatePersisterData>
     {
-        private const string filename = "rategame.txt";
-
-        private RatePersisterData m_data;
+        protected override string FileName
+        {
+            get { return "rategame.txt"; }
+        }
 
         public int RateGameCount
         {
@@ -25,30 +24,6 @@ namespace RateGameSystem
         {
             get { return m_data.stopRateGame; }
             set { m_data.stopRateGame = value; }
-        }
-
-        public void Init(IDataSerializer serializer)
-        {
-            m_data = serializer.Load<RatePersisterData>(GetPath()) ?? new RatePersisterData();
-        }
-
-        public void Reset(IDataSerializer serializer)
-        {
-            m_data = new RatePersisterData();
-        }
-
-        public void Save(IDataSerializer serializer)
-        {
-            serializer.Save(m_data, GetPath());
-        }
-
-        public void StartPersister(GamePersisters persisters)
-        {
-        }
-
-        private static string GetPath()
-        {
-            return Path.Combine(Application.persistentDataPath, filename);
         }
     }
 

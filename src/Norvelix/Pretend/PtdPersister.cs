@@ -1,19 +1,18 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using Norvelix.Serialization;
-using UnityEngine;
 
 namespace Norvelix.Pretend
 {
     /// <summary>
     /// The player's settings, achievements, gifts and bought products, kept in pretend.txt.
     /// </summary>
-    public class PtdPersister : MonoBehaviour, IPersister<PtdPersisterData>
+    public class PtdPersister : FilePersister<PtdPersisterData>
     {
-        private const string m_fileName = "pretend.txt";
-
-        private PtdPersisterData m_data;
+        protected override string FileName
+        {
+            get { return "pretend.txt"; }
+        }
 
         public string Language
         {
@@ -59,30 +58,6 @@ namespace Norvelix.Pretend
             {
                 m_data.products.Add(id);
             }
-        }
-
-        public void Init(IDataSerializer serializer)
-        {
-            m_data = serializer.Load<PtdPersisterData>(GetPath()) ?? new PtdPersisterData();
-        }
-
-        public void Reset(IDataSerializer serializer)
-        {
-            m_data = new PtdPersisterData();
-        }
-
-        public void Save(IDataSerializer serializer)
-        {
-            serializer.Save(m_data, GetPath());
-        }
-
-        public void StartPersister(GamePersisters persisters)
-        {
-        }
-
-        private static string GetPath()
-        {
-            return Path.Combine(Application.persistentDataPath, m_fileName);
         }
     }
 
