@@ -20,7 +20,7 @@ namespace Tests
             game.m_menu.ToggleSound();
             Assert.True(game.m_menu.m_soundOffBtn.activeSelf);
             game.m_locale.SetLanguage("zh");
-            UnityEngine.Application.Quit();
+            UnityEngine.Player.Send("OnApplicationPause", true);
 
             game = Play.Start(data);
             Assert.False(game.m_pretend.IsSoundOn);
