@@ -56,6 +56,13 @@ namespace UnityEngine
             return go;
         }
 
+        /// <summary>
+        /// Textures and sprites hold no engine memory here, so there is nothing to free.
+        /// </summary>
+        public static void Destroy(Object target)
+        {
+        }
+
         public static void DontDestroyOnLoad(Object target)
         {
             var go = target as GameObject ?? ((Component)target).gameObject;
@@ -334,6 +341,7 @@ namespace UnityEngine
             GameObject.s_roots.Clear();
             GameObject.s_kept.Clear();
             SceneManagement.SceneManager.Reset();
+            Application.platform = RuntimePlatform.Android;
         }
 
         internal static void DestroySceneObjects()
@@ -366,6 +374,11 @@ namespace UnityEngine
             set { s_dataPath = value; }
         }
 
+        /// <summary>
+        /// The device the game runs on; settable so a run can be an iPhone's.
+        /// </summary>
+        public static RuntimePlatform platform { get; set; }
+
         public static void OpenURL(string url)
         {
             Console.WriteLine("[open url] " + url);
@@ -375,6 +388,12 @@ namespace UnityEngine
         {
             Player.Send("OnApplicationQuit");
         }
+    }
+
+    public enum RuntimePlatform
+    {
+        Android,
+        IPhonePlayer
     }
 
     public static class Time

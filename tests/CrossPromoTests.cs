@@ -27,6 +27,17 @@ namespace Tests
             Play.Run(2);
             Assert.True(game.m_banner.IsVisible());
             Assert.Contains("banner1", File.ReadAllText(Path.Combine(data, "crosspromo.txt")));
+
+            // An iPhone fetches the iOS list, and a strip with fewer slots than banners lays out its own.
+            game = Play.Start(Play.NewDataFolder(), "file:///nowhere/list.json", x =>
+            {
+                Application.platform = RuntimePlatform.IPhonePlayer;
+                x.m_crossPromo.m_jsonUrlIOS = Play.ListUrl;
+                x.m_banner.m_icons.RemoveRange(1, 2);
+                ((RectTransform)x.m_banner.m_icons[0].transform).anchoredPosition = new Vector2(50, 0);
+            });
+            Assert.True(game.m_banner.IsVisible());
+            Assert.Equal(0, game.m_banner.m_icons[0].GetX());
         }
 
         [Fact]
@@ -57,6 +68,11 @@ namespace Tests
             Play.Run(2);
             Assert.True(game.m_banner.IsVisible());
             Assert.False(game.m_popup.IsVisible());
+            game.m_crossPromo.SetAdsStatus(true);
+            Play.Load(1);
+            Play.Load(0);
+            Play.Run(2);
+            Assert.True(game.m_popup.IsVisible());
         }
 
         [Fact]

@@ -35,7 +35,9 @@ namespace Tests
             Play.Load(1);
             Assert.True(game.m_rate.m_viewObj.activeSelf);
             game.m_rate.OnButtonPress("close");
-            Play.Run(0.5f);
+            Play.Run(0.2f);
+            Assert.True(game.m_rate.m_viewObj.activeSelf);
+            Play.Run(0.3f);
             Assert.False(game.m_rate.m_viewObj.activeSelf);
             Play.Load(0);
             Assert.True(game.m_rate.m_viewObj.activeSelf);
@@ -48,6 +50,19 @@ namespace Tests
             Assert.True(game.m_rate.IsStopShowRate());
             game.m_rate.Show(false);
             Assert.False(game.m_rate.m_viewObj.activeSelf);
+
+            game = Play.Start(Play.NewDataFolder(), null, x =>
+            {
+                x.m_rate.m_showCounter = 1;
+                x.m_rate.m_rateGameUrlIOS = "https://example.com/rate-ios";
+                UnityEngine.Application.platform = UnityEngine.RuntimePlatform.IPhonePlayer;
+            });
+            Play.Load(1);
+            Assert.Contains("[open url] https://example.com/rate-ios", Play.Output(() =>
+            {
+                game.m_rate.OnButtonPress("ok");
+                Play.Run(0.5f);
+            }));
         }
     }
 }

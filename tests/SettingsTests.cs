@@ -33,6 +33,8 @@ namespace Tests
         {
             var game = Play.Start(Play.NewDataFolder());
             Assert.Contains("[open url] https://play.google.com/store/apps/details?id=com.example.moregames", Play.Output(game.m_menu.OnMoreGames1));
+            UnityEngine.Application.platform = UnityEngine.RuntimePlatform.IPhonePlayer;
+            Assert.Contains("[open url] https://itunes.apple.com/", Play.Output(game.m_menu.OnMoreGames1));
             Assert.True(game.m_menu.m_storeBtns[0].activeSelf);
             game.m_menu.ToGame();
             Play.Run(0.2f);

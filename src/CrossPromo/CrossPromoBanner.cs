@@ -202,7 +202,7 @@ namespace CrossPromo
             {
                 if (i == m_icons.Count)
                 {
-                    return;
+                    break;
                 }
                 
                 var texture = CrossPromoUtils.LoadTexture(CrossPromoUtils.GetFileName(storedData.banners[i].img));

@@ -45,7 +45,7 @@ namespace CrossPromo
 
         public void InitSystem()
         {
-            m_jsonURL = m_jsonUrlAndroid;
+            m_jsonURL = Application.platform == RuntimePlatform.IPhonePlayer ? m_jsonUrlIOS : m_jsonUrlAndroid;
             m_isGameStart = true;
             m_isSystemAdsOn = true;
         }
@@ -232,6 +232,7 @@ namespace CrossPromo
                         // The cache always holds a PNG whatever the source format. LoadTexture
                         // reads it back with LoadImage.
                         File.WriteAllBytes(Path.Combine(Application.persistentDataPath, folderFileName), texture.EncodeToPNG());
+                        Destroy(texture);
                     }
                     else
                     {

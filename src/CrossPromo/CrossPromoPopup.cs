@@ -22,6 +22,7 @@ namespace CrossPromo
         private CTweenFade m_tweenShow;        
         
         private int m_indexPopup;
+        private Sprite m_sprite;
         
         private List<ITween> m_tweens = new List<ITween>();  
 
@@ -127,8 +128,13 @@ namespace CrossPromo
             var texture = CrossPromoUtils.LoadTexture(CrossPromoUtils.GetFileName(storedData.popups[m_indexPopup].img));
             if(texture != null)
             {
-                var sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
-                m_icon.SetSpriteAndUrl(sprite, storedData.popups[m_indexPopup].url);
+                if (m_sprite != null)
+                {
+                    Destroy(m_sprite.texture);
+                    Destroy(m_sprite);
+                }
+                m_sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+                m_icon.SetSpriteAndUrl(m_sprite, storedData.popups[m_indexPopup].url);
                 m_icon.Show();
             }
         }

@@ -83,8 +83,7 @@ namespace RateGameSystem
 
         public void Hide()
         {
-            m_viewObj.SetActive(false);
-            m_visibilityTweener.PlayExistingTween(new string[] {"tw_hide"}, () => { });
+            m_visibilityTweener.PlayExistingTween(new string[] {"tw_hide"}, () => { m_viewObj.SetActive(false); });
         }
 
         /// <summary>
@@ -103,7 +102,7 @@ namespace RateGameSystem
 
                     if(buttonName == "ok")
                     {
-                        Application.OpenURL(m_rateGameUrlAndroid);
+                        Application.OpenURL(Application.platform == RuntimePlatform.IPhonePlayer ? m_rateGameUrlIOS : m_rateGameUrlAndroid);
                     }
                 }
             });

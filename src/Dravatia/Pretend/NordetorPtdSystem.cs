@@ -76,11 +76,11 @@ namespace Dravatia.Pretend {
 
 
 		/// <summary>
-		/// Always returns the Android link, on every platform.
+		/// The iOS link on an iPhone, else the Android link.
 		/// </summary>
 		public string MoreGameLink{
 			get {
-				return MoreAndroid1;
+				return Application.platform == RuntimePlatform.IPhonePlayer ? MoreIOS1 : MoreAndroid1;
 			}
 		}
 
