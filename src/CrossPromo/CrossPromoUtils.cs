@@ -30,8 +30,7 @@ namespace CrossPromo
         public static string GetFileName(string filePath)
         {
             filePath = Path.GetFileName(filePath);
-            var cleanedFilePath = filePath.Replace("?raw=1", String.Empty);
-            return cleanedFilePath;
+            return filePath.Replace("?raw=1", String.Empty);
         }
 
         public static int GetCurrentSecond()

@@ -20,8 +20,7 @@ namespace Norvelix
         {       
             foreach (Transform child in gameObject.transform)
             {           
-                bool iterate = shouldRecursive(child.gameObject);
-                if (iterate)
+                if (shouldRecursive(child.gameObject))
                 {
                     DoIterate(child.gameObject, shouldRecursive);
                 }

@@ -51,15 +51,13 @@ namespace Dravatia.GhostTown
 						if ( (name1.StartsWith(m_formula[i].m_object1) && name2.StartsWith(m_formula[i].m_object2)) ||
 						     (name2.StartsWith(m_formula[i].m_object1) && name1.StartsWith(m_formula[i].m_object2)) )
 						{
-							BaseSenderEv outEv = new BaseSenderEv(m_formulaControllerEv.m_onFormulaResultEv.m_senderId, m_formulaControllerEv.m_onFormulaResultEv.m_eventId + "success" + i.ToString());
-							BroadcastEvent(outEv);
+							BroadcastEvent(new BaseSenderEv(m_formulaControllerEv.m_onFormulaResultEv.m_senderId, m_formulaControllerEv.m_onFormulaResultEv.m_eventId + "success" + i));
 							return true;
 						}
 					}
 
 					// If no formula matches, the event id plus "fail" is sent.
-					BaseSenderEv outEv2 = new BaseSenderEv(m_formulaControllerEv.m_onFormulaResultEv.m_senderId, m_formulaControllerEv.m_onFormulaResultEv.m_eventId +"fail");
-					BroadcastEvent(outEv2);
+					BroadcastEvent(new BaseSenderEv(m_formulaControllerEv.m_onFormulaResultEv.m_senderId, m_formulaControllerEv.m_onFormulaResultEv.m_eventId + "fail"));
 					return true;
 				}
 			}

@@ -62,9 +62,7 @@ namespace Dravatia.Gumball
 		/// </summary>
 		int GetRandom()
 		{
-			var random = Norvelix.MathExtensions.GetRandom();
-			var value = random.Next(m_minNumber, m_maxNumber + 1);
-			return value;
+			return MathExtensions.GetRandom().Next(m_minNumber, m_maxNumber + 1);
 		}
 
 		void GenerateRandomEvent(RandomNumberEvent ev, int number)
