@@ -90,8 +90,6 @@ namespace UnityEngine
 
         public RectTransform transform { get; }
 
-        public GameObject gameObject => this;
-
         public bool activeSelf => m_active;
 
         public bool activeInHierarchy => m_active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);

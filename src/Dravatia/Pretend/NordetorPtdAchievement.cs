@@ -78,7 +78,7 @@ namespace Dravatia.Pretend {
 				// Every third heart unlocks the next gift. For example, 6 hearts gives index 6/3 -
 				// 1 = 1, the second gift. Past the end of m_gifts, no further gifts are given.
 				if((m_persister.AchievementHeart % 3) == 0) {
-					int index = ((int)m_persister.AchievementHeart / 3) - 1;
+					int index = (m_persister.AchievementHeart / 3) - 1;
 					if(m_gifts.Length > index) {
 						// A gift already in the persister is not shown again and observers are not
 						// told again.
@@ -97,13 +97,13 @@ namespace Dravatia.Pretend {
 				// still run on every new achievement.
 				if(m_notifTweener.IsPlaying == false)
 				    m_notifTweener.PlayExistingAll();
-				m_txtNotif.text = string.Format("你完成了一项任务！");
+				m_txtNotif.text = "你完成了一项任务！";
 				m_sfxManager.PlaySound("unlock_achievement");
 			}
 		}
 
 		public bool HasObtainedGift(string id) {
-			return (m_persister.Gifts.Contains(id));
+			return m_persister.Gifts.Contains(id);
 		}
 
 		public void AddGiftObserver(IAchievementGiftObserver observer) {
