@@ -58,7 +58,7 @@ namespace CrossPromo
             
             // The folder must exist before LoadIconImages writes PNGs into it, because
             // File.WriteAllBytes does not create directories.
-            var directory = new DirectoryInfo(Application.persistentDataPath + "/" + CrossPromoManager.m_folderName);
+            var directory = new DirectoryInfo(Application.persistentDataPath + "/" + m_folderName);
             if (!directory.Exists)
             {
                 directory.Create();
@@ -206,7 +206,7 @@ namespace CrossPromo
             for (var i = 0; i < iconData.Count; i++)
             {
                 var fileName = CrossPromoUtils.GetFileName(iconData[i].img);
-                var folderFileName = CrossPromoManager.m_folderName + "/" + fileName;
+                var folderFileName = m_folderName + "/" + fileName;
 
                 if (!m_isDifferentVersion)
                 {                    

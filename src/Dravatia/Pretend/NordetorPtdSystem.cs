@@ -134,8 +134,7 @@ namespace Dravatia.Pretend {
 				// removed.
 				if(ShouldShowAds()) 
 				{ 
-					var adsSystem = gameEngine.GetSystem<AdSystem>();
-					var rewardManager = adsSystem.GetManager<AdRewardManager>();
+					var rewardManager = m_adsSystem.GetManager<AdRewardManager>();
 					if(m_rewardFb.m_shouldLoad) 
 					{
 						rewardManager.Add(new FBAdsReward(m_rewardFb, rewardManager));
@@ -154,7 +153,7 @@ namespace Dravatia.Pretend {
 						rewardManager.Add(new KidozReward(m_rewardKidoz.m_showOrder));
 					}
 
-					var intManager = adsSystem.GetManager<AdInterstitialManager>();
+					var intManager = m_adsSystem.GetManager<AdInterstitialManager>();
 					// Interstitials are set up only once. m_interstitialAdsFrequency is passed to
 					// Init.
 					if(!intManager.HasInitialized) {
