@@ -153,11 +153,10 @@ namespace Dravatia.Pretend {
 						rewardManager.Add(new KidozReward(m_rewardKidoz.m_showOrder));
 					}
 
-					var intManager = m_adsSystem.GetManager<AdInterstitialManager>();
 					// Interstitials are set up only once. m_interstitialAdsFrequency is passed to
 					// Init.
-					if(!intManager.HasInitialized) {
-						intManager.Init(m_interstitialAdsFrequency);
+					if(!m_interstitialManager.HasInitialized) {
+						m_interstitialManager.Init(m_interstitialAdsFrequency);
 						if (m_kidozData.m_shouldLoad)
 						{        
 							Kidoz.Create();
@@ -167,24 +166,24 @@ namespace Dravatia.Pretend {
 							Kidoz.initSuccess += (obj) =>
 							{
 								print("kidoz init success, init interstitial");
-								intManager.Add(new KidozInterstitial(m_interstitialKidoz.m_showOrder));
+								m_interstitialManager.Add(new KidozInterstitial(m_interstitialKidoz.m_showOrder));
 							};
 						}
 						if(m_interstitialAdmob.m_shouldLoad) 
 						{
-							intManager.Add(new AdMobInterstitial(m_interstitialAdmob));
+							m_interstitialManager.Add(new AdMobInterstitial(m_interstitialAdmob));
 						}
 						if(m_interstitialFacebook.m_shouldLoad) 
 						{
-							intManager.Add(new FBAdsInterstitial(m_interstitialFacebook, intManager));
+							m_interstitialManager.Add(new FBAdsInterstitial(m_interstitialFacebook, m_interstitialManager));
 						}
 						if(m_interstitialAppLovin.m_shouldLoad) 
 						{
-							intManager.Add(new AppLovinInterstitial(m_interstitialAppLovin));
+							m_interstitialManager.Add(new AppLovinInterstitial(m_interstitialAppLovin));
 						}
 						if(m_interstitialUnity.m_shouldLoad) 
 						{
-							intManager.Add(new UnityAdInterstitial(m_interstitialUnity));
+							m_interstitialManager.Add(new UnityAdInterstitial(m_interstitialUnity));
 						}
 						if(!m_hideBanner) {
                             // The app and unit ids are trimmed, so stray whitespace typed in the
